@@ -164,11 +164,12 @@ public static class Prefabs
     /// <summary>
     /// A room scene: camera, dialogue canvas and the room's entry script given the Player prefab.
     /// </summary>
-    public static Action RoomScene<T>() where T : MonoBehaviour => () =>
+    public static Action RoomScene(Type script) => () =>
     {
         MainCamera();
         DialogueCanvas();
-        Set(new GameObject(typeof(T).Name, typeof(T)).GetComponent<T>(), "playerPrefab", PlayerPrefab());
+        var room = new GameObject(script.Name, script);
+        Set(room.GetComponent<MonoBehaviour>(), "playerPrefab", PlayerPrefab());
     };
 
     /// <summary>
