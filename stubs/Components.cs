@@ -60,20 +60,27 @@ namespace UnityEngine
         {
             state = stateName;
             entered = Time.time;
-            var controller = runtimeAnimatorController;
-            while (controller is AnimatorOverrideController o)
-                controller = o.runtimeAnimatorController;
+            var controller = StateMachine();
             if (controller is object && controller.behaviours.TryGetValue(stateName, out var behaviour))
                 behaviour.OnStateEnter(this, GetCurrentAnimatorStateInfo(0), 0);
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
+            var controller = StateMachine();
+            float length = controller is object && controller.lengths.TryGetValue(state, out var l) ? l : 1f;
+            return new AnimatorStateInfo { state = state, length = length, normalizedTime = (Time.time - entered) / length };
+        }
+
+        /// <summary>
+        /// The controller whose state machine runs: an override keeps the one it overrides.
+        /// </summary>
+        private RuntimeAnimatorController StateMachine()
+        {
             var controller = runtimeAnimatorController;
             while (controller is AnimatorOverrideController o)
                 controller = o.runtimeAnimatorController;
-            float length = controller is object && controller.lengths.TryGetValue(state, out var l) ? l : 1f;
-            return new AnimatorStateInfo { state = state, length = length, normalizedTime = (Time.time - entered) / length };
+            return controller;
         }
     }
 
