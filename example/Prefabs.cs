@@ -102,6 +102,11 @@ public static class Prefabs
     }
 
     /// <summary>
+    /// The pause menu's stat and quest texts, as its fields are named.
+    /// </summary>
+    public static readonly string[] PauseStats = new[] { "Level", "Experience", "Life", "Damage", "Money", "QuestTitle", "QuestObjective" };
+
+    /// <summary>
     /// The pause menu: its panels hidden, the stat and quest texts on the default panel, the
     /// sound settings on the settings panel.
     /// </summary>
@@ -116,7 +121,7 @@ public static class Prefabs
         menu.controls = Child(menu.pauseMenu, "Controls", typeof(RectTransform));
         foreach (var panel in new[] { menu.pauseMenu, menu.defaultVersion, menu.settings, menu.controls })
             panel.SetActive(false);
-        foreach (var stat in new[] { "Level", "Experience", "Life", "Damage", "Money", "QuestTitle", "QuestObjective" })
+        foreach (var stat in PauseStats)
             Set(menu, stat, Child(menu.defaultVersion, stat, typeof(RectTransform), typeof(TextMeshProUGUI)));
         menu.settings.GetComponent<OptionsMenu>().audioMixerMaster = new AudioMixer { name = "Master" };
         return root;

@@ -56,9 +56,7 @@ static class Program
 
         Host.MoveMouse(new Vector3(4, 5, 0));
         Host.Frame();
-        Host.Press(KeyCode.Mouse0);
-        Host.Frame();
-        Host.Release(KeyCode.Mouse0);
+        Tap(KeyCode.Mouse0);
         var sword = GameObject.Find("sword(Clone)");
         Say("Left click with the mouse to the right: " + sword.name + " with damage " + sword.GetComponent<SwordBullet>().damage
             + " at " + sword.transform.position + " flying " + sword.GetComponent<Rigidbody2D>().velocity);
@@ -68,7 +66,7 @@ static class Program
         Tap(KeyCode.Escape);
         Say("Escape: paused " + PauseMenu.paused + ", time scale " + Time.timeScale);
         var stats = GameObject.Find("PauseMenu").transform.Find("Menu").Find("Default");
-        foreach (var stat in new[] { "Level", "Experience", "Life", "Damage", "Money", "QuestTitle", "QuestObjective" })
+        foreach (var stat in Prefabs.PauseStats)
             Say("  " + stats.Find(stat).GetComponent<TextMeshProUGUI>().text.Replace("\n", " "));
 
         GameObject.Find("PauseMenu").GetComponent<PauseMenu>().BackToMenu();

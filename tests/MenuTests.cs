@@ -75,8 +75,7 @@ public class MenuTests : GameTest
 
         Tap(KeyCode.Escape);
         Assert.Equal((0f, true, "1100"), (Time.timeScale, PauseMenu.paused, Shown()));
-        var stats = new[] { "Level", "Experience", "Life", "Damage", "Money", "QuestTitle", "QuestObjective" }
-            .Select(n => menu.defaultVersion.transform.Find(n).GetComponent<TextMeshProUGUI>().text);
+        var stats = Prefabs.PauseStats.Select(n => menu.defaultVersion.transform.Find(n).GetComponent<TextMeshProUGUI>().text);
         Assert.Equal("Level: 0|Experience: 0 / 100|Life: 100 / 100|Damage: 10|Money: 7|Current Quest:\nLost in the Dungeon|"
             + "Current Objecttive:\nFind the key to escape the Dungeon", string.Join("|", stats));
         Tap(KeyCode.Escape);
