@@ -73,8 +73,8 @@ public class PauseMenu : MonoBehaviour
         GameObject player = GameObject.Find("Player");
         QuestHolder questHolder = player.GetComponent<QuestHolder>();
 
-        QuestTitle.GetComponent<TextMeshProUGUI>().text = "Current Quest:\n" + questHolder.activeQuest.questName;
-        QuestObjective.GetComponent<TextMeshProUGUI>().text = "Current Objecttive:\n" + questHolder.activeQuest.getObjective();
+        QuestTitle.GetComponent<TextMeshProUGUI>().text = "Current Quest:\n" + questHolder.activeQuest?.questName;
+        QuestObjective.GetComponent<TextMeshProUGUI>().text = "Current Objecttive:\n" + questHolder.activeQuest?.getObjective();
     }
 
     public void Resume()

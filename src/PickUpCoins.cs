@@ -19,7 +19,7 @@ public class PickUpCoins : MonoBehaviour
             // The collider must carry a Purse and a "SFXManager" object must exist in the scene.
             GameObject.Find("SFXManager").GetComponent<SoundManager>().PlaySFX(SFX);
             //random int zwischen min und max wird erstellt, welcher dann der Anzahl der erhaltenen munzen entspricht
-            int receivedcoins = Random.Range(coinsMin, coinsMax);
+            int receivedcoins = Random.Range(coinsMin, coinsMax + 1);
             
             //player bekommt so viele Munzen wie aus random int hervorgeht
             collision.GetComponent<Purse>().giveCoin(receivedcoins);

@@ -15,8 +15,8 @@ public class SpawnKey : MonoBehaviour {
 		var player = GameObject.Find("Player");
 		var quest_holder = player.GetComponent<QuestHolder>();
 
-		if(quest_holder.activeQuest.questName != "Lost in the Dungeon" 
-			|| quest_holder.activeQuest.achievedMilestones != 1)
+		if(quest_holder.activeQuest?.questName != "Lost in the Dungeon" 
+			|| quest_holder.activeQuest?.achievedMilestones != 1)
 				canSpawn = false;	 
 	}
 

@@ -55,14 +55,13 @@ public class TowerMinion_behavior : MonoBehaviour
         CurrentCooldown -= Time.deltaTime;
 
         // isFiring holds off the next shot until the firing animation finishes.
-        if (CurrentCooldown <= 0 && isFiring==false)
+        if (CurrentCooldown <= 0 && isFiring==false && isDead==false)
         {
             isFiring = true;
             anim.SetTrigger("isFiring");
             gameObject.GetComponent<Tower_energyball>().Shoot();
         }
-
-        if(isFiring==true)
+        else if(isFiring==true)
         {
             if(anim.GetCurrentAnimatorStateInfo(0).IsName("idle") ) 
             {

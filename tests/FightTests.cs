@@ -98,11 +98,13 @@ public class FightTests : GameTest
         Spawn();
         var turret = Object.Instantiate(Turret());
         var anim = turret.GetComponent<Animator>();
-        Host.Run(0.32f);
+        anim.Play("idle");
+        Host.Frame(0.3f);
         Assert.True(anim.GetBool("isFiring"));
         var ball = Collect("Energyball(Clone)").Single();
         Assert.Equal(15, ball.GetComponent<Enemy_projectile>().damage);
         Assert.Equal(4f, ball.GetComponent<Rigidbody2D>().velocity.y);
+        anim.Play("firing");
         Host.Run(1);
         Assert.Empty(Collect("Energyball(Clone)"));
         anim.Play("idle");

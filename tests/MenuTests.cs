@@ -90,6 +90,12 @@ public class MenuTests : GameTest
         Assert.Equal("1100", Shown());
         menu.Resume();
         Assert.Equal((1f, false, "0000"), (Time.timeScale, PauseMenu.paused, Shown()));
+
+        var quests = GameObject.Find("Player").GetComponent<QuestHolder>();
+        while (quests.activeQuest != null)
+            quests.finishedObjective();
+        Tap(KeyCode.Escape);
+        Assert.Equal("Current Quest:\n|Current Objecttive:\n", string.Join("|", stats.Skip(5)));
     }
 
     [Fact]

@@ -114,13 +114,14 @@ public class PlayerTests : GameTest
     [Fact]
     public void ASwordBreaksABoxOnceAndItDropsAnItem()
     {
-        Spawn(new FirstQuest());
+        Spawn();
         var box = Box(Host.Prefab("Coin"), 100);
         Host.Touch(box, Solid("Rock"));
         Assert.False(box.GetComponent<BoxDestruction>().destroyed);
         Host.Touch(box, Sword());
         Host.Frame();
         Assert.True(box.GetComponent<BoxDestruction>().destroyed);
+        Assert.False(box.GetComponent<SpawnKey>().canSpawn);
         Assert.Equal("Broken", box.GetComponent<SpriteRenderer>().sprite.name);
         Assert.False(box.GetComponent<BoxCollider2D>().enabled);
         var coin = GameObject.Find("Coin(Clone)");
@@ -181,7 +182,7 @@ public class PlayerTests : GameTest
         coin.GetComponent<PickUpCoins>().coinsMax = 6;
         Host.Touch(Protagonist, coin);
         Host.Frame();
-        Assert.InRange(Protagonist.GetComponent<Purse>().getCoin(), 3, 5);
+        Assert.InRange(Protagonist.GetComponent<Purse>().getCoin(), 3, 6);
         Assert.False(coin);
     }
 
