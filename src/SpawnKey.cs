@@ -16,7 +16,7 @@ public class SpawnKey : MonoBehaviour {
 		var quest_holder = player.GetComponent<QuestHolder>();
 
 		if(quest_holder.activeQuest?.questName != "Lost in the Dungeon" 
-			|| quest_holder.activeQuest?.achievedMilestones != 1)
+			|| quest_holder.activeQuest.achievedMilestones != 1)
 				canSpawn = false;	 
 	}
 
