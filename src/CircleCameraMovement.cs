@@ -25,7 +25,7 @@ public class CircleCameraMovement : MonoBehaviour
         var currentPosition = Protagonist.transform.position.y;
         // Outside that band only the reference is updated, so the camera does not jump when the
         // protagonist comes back in.
-        if (currentPosition > 0 || currentPosition < -20)
+        if (currentPosition > topPosition || currentPosition < bottomPosition)
         {
             oldPosition = currentPosition;
         }
