@@ -25,9 +25,9 @@ public class Enemy_projectile : MonoBehaviour
     {
         // Passes through the boss, turrets and other energyballs by name; anything else, walls
         // included, destroys it with an impact effect.
-        if ((collision.collider.transform.gameObject).name!="Boss_John(Clone)" 
-            && (collision.collider.transform.gameObject).name!="TowerMinion(Clone)" 
-            && (collision.collider.transform.gameObject).name!="Energyball(Clone)")
+        if (collision.collider.gameObject.name!="Boss_John(Clone)" 
+            && collision.collider.gameObject.name!="TowerMinion(Clone)" 
+            && collision.collider.gameObject.name!="Energyball(Clone)")
         {
             Instantiate(ImpactEffet, transform.position, transform.rotation);
 

@@ -197,7 +197,7 @@ public class John_Boss_behavior : MonoBehaviour
             anim.SetTrigger("isCasting");
             // The integer Range overload excludes the upper bound, giving 1 to 4; 0 means no
             // attack chosen.
-            randomAttack = Mathf.RoundToInt(UnityEngine.Random.Range(1, 5)); //choose value from 1 to 4
+            randomAttack = UnityEngine.Random.Range(1, 5); //choose value from 1 to 4
         }
         // Called every frame; each attack does nothing until the animator reaches "firing" or
         // "recovery".
@@ -223,8 +223,7 @@ public class John_Boss_behavior : MonoBehaviour
             // shots once the count is reached.
             if(fired == false && interval * (smallEnergyBallAmount - shotsFired) >= CurrentFireDuration)
             {
-                GameObject Boss = gameObject;
-                Boss.GetComponent<Boss_energyball>().Shoot();
+                GetComponent<Boss_energyball>().Shoot();
                 shotsFired++;
 
                 if(shotsFired==smallEnergyBallAmount)
@@ -263,8 +262,7 @@ public class John_Boss_behavior : MonoBehaviour
 
             if(fired == false && interval * (bigEnergyBallAmount - shotsFired) >= CurrentFireDuration)
             {
-                GameObject Boss = gameObject;
-                Boss.GetComponent<Boss_energyball>().Shoot();
+                GetComponent<Boss_energyball>().Shoot();
                 shotsFired++;
 
                 if(shotsFired==bigEnergyBallAmount)
@@ -300,8 +298,7 @@ public class John_Boss_behavior : MonoBehaviour
 
             if(fired == false && interval * (bigEnergyBallAmount - shotsFired) >= CurrentFireDuration)
             {
-                GameObject Boss = gameObject;
-                Boss.GetComponent<Boss_energyball>().Shoot_blast();
+                GetComponent<Boss_energyball>().Shoot_blast();
                 shotsFired++;
 
                 if(shotsFired==bigEnergyBallAmount)

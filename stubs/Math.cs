@@ -109,11 +109,6 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
     }
 
-    public static class Mathf
-    {
-        public static int RoundToInt(float f) => (int)Math.Round(f);
-    }
-
     public static class Random
     {
         internal static System.Random source = new System.Random();
